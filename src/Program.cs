@@ -71,7 +71,7 @@ namespace scatDefectDiff
 					srDefect1.Close();
 				}
 			} else {
-				Console.Write(args[0] + " does not exists.");
+				Console.Write(args[0] + " does not exists.\n");
 			}
 
 			double fluence2 = 0.0;
@@ -123,7 +123,7 @@ namespace scatDefectDiff
 					srDefect2.Close();
 				}
 			} else {
-				Console.Write(args[1] + " does not exists.");
+				Console.Write(args[1] + " does not exists.\n");
 			}
 
 			// A missing file leaves its header values at 0.0 and its lists empty, so the output
