@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 
@@ -14,6 +15,9 @@ namespace scatDefectDiff
 				Console.Write("Please input two defect files.\n");
 				return;
 			}
+
+			// Numbers are read and written with '.' as the decimal separator, whatever the system's culture.
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
 			double fluence1 = 0.0;
 			double disp_targetAtoms1 = 0.0;
@@ -57,12 +61,15 @@ namespace scatDefectDiff
 					strs = srDefect1.ReadLine().Split(delimiterChars, StringSplitOptions.RemoveEmptyEntries);
 					atomicDensity1 = Convert.ToDouble(strs[1]);
 
-					// Skips the column heading line; every line after it must hold at least four
-					// numbers, so a trailing blank line throws IndexOutOfRangeException.
+					// Skips the column heading line; every line after it, blank lines aside, must hold
+					// at least four numbers.
 					srDefect1.ReadLine();
 					string line;
 					while ((line = srDefect1.ReadLine()) != null) {
 						strs = line.Split(delimiterChars, StringSplitOptions.RemoveEmptyEntries);
+						if (strs.Length == 0) {
+							continue;
+						}
 						depth1.Add(Convert.ToDouble(strs[0]));
 						defectRatio1.Add(Convert.ToDouble(strs[1]));
 						defectStatic1.Add(Convert.ToDouble(strs[2]));
@@ -115,6 +122,9 @@ namespace scatDefectDiff
 					string line;
 					while ((line = srDefect2.ReadLine()) != null) {
 						strs = line.Split(delimiterChars, StringSplitOptions.RemoveEmptyEntries);
+						if (strs.Length == 0) {
+							continue;
+						}
 						depth2.Add(Convert.ToDouble(strs[0]));
 						defectRatio2.Add(Convert.ToDouble(strs[1]));
 						defectStatic2.Add(Convert.ToDouble(strs[2]));
@@ -141,10 +151,16 @@ namespace scatDefectDiff
 			Console.Write("#     {0:e3} : Atomic density(atoms/cm3)\n", atomicDensity1);
 
 			Console.Write("# Depth (um) ,  Defect ratio (1.0:100%), atoms/cm^3, displaced target atoms\n");
+			// Rows missing from the second file count as zeros.
+			while (defectRatio2.Count < depth1.Count) {
+				defectRatio2.Add(0.0);
+				defectStatic2.Add(0.0);
+				totalStatic2.Add(0.0);
+			}
 			for (int i = 0; i < depth1.Count; i++) {
 				// Rows are paired by index only, so depth comes from the first file and both files
-				// must list the same depths in the same order. A second file with fewer rows
-				// throws ArgumentOutOfRangeException; extra rows in it are ignored.
+				// must list the same depths in the same order; extra rows in the second file are
+				// ignored.
 				Console.Write("{0:e5}   {1:e5}   {2:e5}   {3:e5}\n", depth1[i], defectRatio1[i] - defectRatio2[i], defectStatic1[i] - defectStatic2[i], totalStatic1[i] - totalStatic2[i]);
 			}
 		}

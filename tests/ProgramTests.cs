@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Xunit;
@@ -23,7 +24,8 @@ namespace scatDefectDiff.Tests
 		static string Run(params string[] args)
 		{
 			TextWriter console = Console.Out;
-			StringWriter output = new StringWriter();
+			// Like the console, it formats in the culture current at each write.
+			StringWriter output = new StringWriter((IFormatProvider)null);
 			Console.SetOut(output);
 			try {
 				Assembly.Load("scatDefectDiff").EntryPoint.Invoke(null, new object[] { args });
@@ -33,9 +35,20 @@ namespace scatDefectDiff.Tests
 			return output.ToString();
 		}
 
-		[Fact]
-		public void PrintsFirstMinusSecond()
+		// The files use '.' decimals, also on a system whose culture writes ','.
+		[Theory]
+		[InlineData("")]
+		[InlineData("de-DE")]
+		public void PrintsFirstMinusSecond(string culture)
 		{
+			CultureInfo system = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo(culture);
+			string output;
+			try {
+				output = Run(Data("first.txt"), Data("second.txt"));
+			} finally {
+				CultureInfo.CurrentCulture = system;
+			}
 			Assert.Equal(
 				"#    3.00000e+014 : Total Fluence (ions/cm^2)\n" +
 				"#    1.00000e+006 : Number of displaced atoms\n" +
@@ -46,7 +59,7 @@ namespace scatDefectDiff.Tests
 				Columns +
 				"1.00000e-002   2.50000e-001   1.50000e+021   2.00000e+005\n" +
 				"2.00000e-002   1.25000e-001   7.50000e+020   3.00000e+005\n",
-				Run(Data("first.txt"), Data("second.txt")));
+				output);
 		}
 
 		[Fact]
@@ -69,6 +82,13 @@ namespace scatDefectDiff.Tests
 				"#     0.000e+000 : Atomic density(atoms/cm3)\n" +
 				Columns,
 				Run(missing, Data("second.txt")));
+		}
+
+		[Fact]
+		public void MissingSecondFileCountsAsZeros()
+		{
+			string missing = Data("none.txt");
+			Assert.Equal(missing + " does not exists.\n" + File.ReadAllText(Data("first.txt")), Run(Data("first.txt"), missing));
 		}
 	}
 }
