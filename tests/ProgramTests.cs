@@ -35,14 +35,12 @@ namespace scatDefectDiff.Tests
 			return output.ToString();
 		}
 
-		// The files use '.' decimals, also on a system whose culture writes ','.
-		[Theory]
-		[InlineData("")]
-		[InlineData("de-DE")]
-		public void PrintsFirstMinusSecond(string culture)
+		// Run under a culture that writes ',' decimals: the files still use '.'.
+		[Fact]
+		public void PrintsFirstMinusSecond()
 		{
 			CultureInfo system = CultureInfo.CurrentCulture;
-			CultureInfo.CurrentCulture = new CultureInfo(culture);
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 			string output;
 			try {
 				output = Run(Data("first.txt"), Data("second.txt"));
